@@ -369,9 +369,8 @@ namespace NK2_Recovery
 				// NoOfItemsCounter is zero when no signature was found, and this division then
 				// throws on the first pass, which the outer catch turns into a false result.
 				percent = m_intScanIter++ * 100 / NoOfItemsCounter;
-				// Progress fires only when the percentage has moved exactly 5 points, so a jump of
-				// more than 5 in one step skips this and every later report.
-				if ((percent - oldPercentage) == 5)
+				// Progress fires once the percentage has moved 5 points or more.
+				if ((percent - oldPercentage) >= 5)
 				{
 					this.updateProgress(percent);
 					oldPercentage = percent;
