@@ -546,7 +546,7 @@ namespace NK2_Recovery
 
 		private RDOFolder CreatePst(string p_destiantionPath)
 		{
-		RDOSession objSession = (RDOSession) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("29AB7A12-B531-450E-8F7A-EA94C2F3C05F")));
+		RDOSession objSession = new RDOSession();
 		RDOFolder objPSTContFolder = null;
 		try
 		{
@@ -863,7 +863,7 @@ namespace NK2_Recovery
 		IRDOItems objItems = null;
 		try
 		{
-			objSession = (RDOSession) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("29AB7A12-B531-450E-8F7A-EA94C2F3C05F")));
+			objSession = new RDOSession();
 			// Logon with no profile name uses the default mail profile.
 			objSession.Logon("", null, null, null, null, null);
 			objDefStore = objSession.Stores.DefaultStore;
@@ -900,9 +900,7 @@ namespace NK2_Recovery
 				//Write percent progress to label
 				if (this.exportProgress != null)
 				{
-					// This checks exportProgress but raises updateProgress, which throws if no
-					// handler is attached. That exception fails the whole export.
-					updateProgress(percentage);
+					exportProgress(percentage);
 				}
 			}
 			catch (Exception)
