@@ -370,7 +370,7 @@ namespace NK2_Recovery
 				// throws on the first pass, which the outer catch turns into a false result.
 				percent = m_intScanIter++ * 100 / NoOfItemsCounter;
 				// Progress fires once the percentage has moved 5 points or more.
-				if ((percent - oldPercentage) >= 5)
+				if ((this.updateProgress != null) && (percent - oldPercentage) >= 5)
 				{
 					this.updateProgress(percent);
 					oldPercentage = percent;

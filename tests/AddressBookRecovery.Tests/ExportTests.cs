@@ -35,9 +35,11 @@ namespace AddressBookRecovery.Tests
 		[Fact]
 		public void ExportsTheContactsToSuggestedContacts()
 		{
-			NK2Scan objScan = NK2Files.Scan(new List<int>());
+			// Only an export progress handler is attached, for the scan as well.
+			NK2Scan objScan = new NK2Scan();
 			List<int> lstProgress = new List<int>();
 			objScan.exportProgress += lstProgress.Add;
+			Assert.True(objScan.ScanNK2File(NK2Files.Write(NK2Files.Contacts)));
 			string strStore = Path.Combine(Directory.GetCurrentDirectory(), "Outlook.pst");
 			File.Delete(strStore);
 
