@@ -396,11 +396,13 @@ namespace NK2_Recovery
 		catch (Exception exception)
 		{
 			m_objLogFile.Error("Error :Exception scanning file" + exception.Message);
+			if (this.NK2File != null)
+			{
+				this.NK2File.Close();
+			}
 			blScanRes = false;
 			return blScanRes;
 		}
-		// This is reached only when no exception was thrown; on an exception the reader is left
-		// open.
 		this.NK2File.Close();
 		// When the loop ends normally m_intScanIter is NoOfItemsCounter + 1, so this resets the
 		// result to true after a full pass.

@@ -31,6 +31,8 @@ namespace AddressBookRecovery.Tests
 			string strPath = Path.GetTempFileName();
 			File.WriteAllBytes(strPath, new byte[64]);
 			Assert.False(new NK2Scan().ScanNK2File(strPath));
+			// The failed scan has closed the file.
+			File.Open(strPath, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
 			Assert.False(new NK2Scan().ScanNK2File(strPath + ".missing"));
 		}
 
