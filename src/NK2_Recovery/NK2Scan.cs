@@ -608,17 +608,17 @@ namespace NK2_Recovery
 						// Trailing NULs are trimmed because Unicode values read from the file can
 						// keep their terminator.
 						strColValue = objCurrentDataRow["Display Name"].ToString().TrimEnd(new char[] {'\0'});
-						strVCardContent += "\r\n" + "FN;ENCODING=QUOTED-PRINTABLE:" + strColValue;
+						strVCardContent += "\r\n" + "FN;CHARSET=UTF-8:" + strColValue;
 					}
 					if (objCurrentDataRow["Email Address"].ToString() != "")
 					{
 						strColValue = objCurrentDataRow["Email Address"].ToString().TrimEnd(new char[] {'\0'});
-						strVCardContent += "\r\n" + "EMAIL;PREF;INTERNET;ENCODING=QUOTED-PRINTABLE:" + strColValue;
+						strVCardContent += "\r\n" + "EMAIL;PREF;INTERNET;CHARSET=UTF-8:" + strColValue;
 					}
 					if (objCurrentDataRow["Nick Name"].ToString() != "")
 					{
 						strColValue = objCurrentDataRow["Nick Name"].ToString().TrimEnd(new char[] {'\0'});
-						strVCardContent += "\r\n" + "NICKNAME;ENCODING=QUOTED-PRINTABLE:" + strColValue;
+						strVCardContent += "\r\n" + "NICKNAME;CHARSET=UTF-8:" + strColValue;
 					}
 					iProgress++;
 					percent = iProgress * 100 / p_dataTableObj.Rows.Count;
@@ -665,7 +665,7 @@ namespace NK2_Recovery
 		try
 		{
 			FileStream tempStream = File.Create(strDestination);
-			TextWriter tempWriter = new StreamWriter(tempStream, Encoding.ASCII);
+			TextWriter tempWriter = new StreamWriter(tempStream, new UTF8Encoding(false));
 			tempWriter.Write(data);
 			tempWriter.Close();
 			tempStream.Close();

@@ -21,7 +21,7 @@ namespace AddressBookRecovery.Tests
 			Assert.Equal(new[]
 			{
 				"olFolderContacts\tAnn Lee\t\tann@example.com\t\tann",
-				"olFolderContacts\tBob Stone\t\tbob@example.org\t\tbob",
+				"olFolderContacts\tBob Stöne\t\tbob@example.org\t\tbob",
 				"olFolderContacts\tCy [50%] O'Hara*\t\tcy@example.net\t\tcy",
 			}, File.ReadAllLines(Path.Combine(strFolder, "Recovered.pst")));
 		}
@@ -47,7 +47,7 @@ namespace AddressBookRecovery.Tests
 			Assert.Equal(new[]
 			{
 				"olFolderSuggestedContacts\tAnn Lee\tAnn Lee\tann@example.com\tAnn Lee (ann@example.com)\tann",
-				"olFolderSuggestedContacts\tBob Stone\tBob Stone\tbob@example.org\tBob\tbob",
+				"olFolderSuggestedContacts\tBob Stöne\tBob Stöne\tbob@example.org\tBob\tbob",
 				"olFolderSuggestedContacts\tCy [50%] O'Hara*\tCy [50%] O'Hara*\tcy@example.net\tCy\tcy",
 			}, File.ReadAllLines(strStore));
 			Assert.Equal(100, lstProgress[lstProgress.Count - 1]);

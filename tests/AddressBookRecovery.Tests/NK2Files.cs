@@ -15,7 +15,7 @@ namespace AddressBookRecovery.Tests
 		internal static readonly string[][] Contacts =
 		{
 			new[] { "ann", "Ann Lee", "ann@example.com", "Ann Lee (ann@example.com)" },
-			new[] { "bob", "Bob Stone", "bob@example.org", "Bob" },
+			new[] { "bob", "Bob Stöne", "bob@example.org", "Bob" },
 			new[] { "cy", "Cy [50%] O'Hara*", "cy@example.net", "Cy" },
 		};
 

@@ -20,8 +20,8 @@ namespace AddressBookRecovery.Tests
 			List<int> lstProgress = new List<int>();
 			DataTable objTable = NK2Files.Scan(lstProgress).m_objContactDataTable;
 
-			Assert.Equal(new[] { "Ann Lee", "Bob Stone", "Cy [50%] O'Hara*" }, DisplayNames(objTable));
-			Assert.Equal(new object[] { "Bob Stone", "bob@example.org", "bob", "Bob" }, objTable.Rows[1].ItemArray);
+			Assert.Equal(new[] { "Ann Lee", "Bob Stöne", "Cy [50%] O'Hara*" }, DisplayNames(objTable));
+			Assert.Equal(new object[] { "Bob Stöne", "bob@example.org", "bob", "Bob" }, objTable.Rows[1].ItemArray);
 			Assert.Equal(new[] { 33, 66, 100 }, lstProgress);
 		}
 
@@ -41,8 +41,8 @@ namespace AddressBookRecovery.Tests
 		{
 			NK2Scan objScan = NK2Files.Scan(new List<int>());
 
-			Assert.Equal(new[] { "Ann Lee", "Bob Stone" }, DisplayNames(objScan.GetContacts("ba", "")));
-			Assert.Equal(new[] { "Bob Stone" }, DisplayNames(objScan.GetContacts("", "example.org")));
+			Assert.Equal(new[] { "Ann Lee", "Bob Stöne" }, DisplayNames(objScan.GetContacts("ba", "")));
+			Assert.Equal(new[] { "Bob Stöne" }, DisplayNames(objScan.GetContacts("", "example.org")));
 			Assert.Equal(new[] { "Cy [50%] O'Hara*" }, DisplayNames(objScan.GetContacts("", "cy")));
 			Assert.Equal(3, objScan.GetContacts("#ALL#", "").Rows.Count);
 			Assert.Equal(3, objScan.GetContacts("", "#ALL#").Rows.Count);
@@ -80,7 +80,7 @@ namespace AddressBookRecovery.Tests
 			{
 				"Display Name,Email Address,Nick Name,Dropdown Display Name",
 				"Ann Lee,ann@example.com,ann,Ann Lee (ann@example.com)",
-				"Bob Stone,bob@example.org,bob,Bob",
+				"Bob Stöne,bob@example.org,bob,Bob",
 				"Cy [50%] O`Hara*,cy@example.net,cy,Cy",
 			}, File.ReadAllLines(strPath));
 		}
