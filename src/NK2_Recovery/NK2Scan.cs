@@ -728,7 +728,7 @@ namespace NK2_Recovery
 		}
 		// FileMode.Open throws if the file is missing, and that exception reaches the caller's try
 		// block. The constructor never returns null.
-		this.NK2File = new BinaryReader(new FileStream(f_strFile, FileMode.Open));
+		this.NK2File = new BinaryReader(new FileStream(f_strFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
 
 		if (this.NK2File == null)
 		{

@@ -37,6 +37,16 @@ namespace AddressBookRecovery.Tests
 		}
 
 		[Fact]
+		public void ScanReadsAFileThatTheMailClientHoldsOpen()
+		{
+			string strPath = NK2Files.Write(NK2Files.Contacts);
+			using (new FileStream(strPath, FileMode.Open, FileAccess.ReadWrite, FileShare.Read))
+			{
+				Assert.True(new NK2Scan().ScanNK2File(strPath));
+			}
+		}
+
+		[Fact]
 		public void FiltersByStartingLettersByTextInAnyFieldOrNone()
 		{
 			NK2Scan objScan = NK2Files.Scan(new List<int>());
