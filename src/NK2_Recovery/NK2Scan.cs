@@ -379,13 +379,15 @@ namespace NK2_Recovery
 				if (_hexIndex != -1)
 				{
 					// _hexIndex counts hex characters, two per byte, so halving gives the byte
-					// offset of the match. Adding 1 first rounds an odd index up: a match at hex
-					// index 7 starts mid-byte and becomes byte 4, while index 8 becomes byte 4 as
-					// well.
+					// offset of the match. A match at an odd index starts mid-byte, so it is no
+					// record and is skipped.
 					m_intOffsetOfContactSignature = (uint) _hexIndex + 1;
 					m_intOffsetOfContactSignature /= 2;
 					_hexIndex += 2;
-					blScanRes = this.RecoverContacts(m_intOffsetOfContactSignature, f_strNK2FilePath);
+					if (_hexIndex % 2 == 0)
+					{
+						blScanRes = this.RecoverContacts(m_intOffsetOfContactSignature, f_strNK2FilePath);
+					}
 					if (blScanRes != true)
 					{
 						break;
@@ -541,6 +543,10 @@ namespace NK2_Recovery
 		catch (Exception exception)
 		{
 			NK2Scan.m_objLogFile.Error("exportDataTableToCSV: Exception exporting contacts:" + current + "; Exception 2: " + exception.Message);
+			if (objCsvStreamWriter != null)
+			{
+				objCsvStreamWriter.Close();
+			}
 			blcsvcreated = false;
 			return blcsvcreated;
 		}
@@ -595,6 +601,7 @@ namespace NK2_Recovery
 		int percent = 0;
 		int previousPercent = 0;
 		int iProgress = 0;
+		blvCard = true;
 		try
 		{
 			foreach (DataRow objCurrentDataRow in p_dataTableObj.Rows)
@@ -643,19 +650,20 @@ namespace NK2_Recovery
 				catch (Exception exception)
 				{
 					NK2Scan.m_objLogFile.Fatal("exportDataTableToVCARD: Exception exporting contacts no:" + iProgress + "; Exception 1: " + exception.Message);
+					blvCard = false;
 				}
 			}
 		}
 		catch (Exception exception)
 		{
 			NK2Scan.m_objLogFile.Fatal("exportDataTableToVCARD: Exception exporting contacts no:" + exception.Message);
+			blvCard = false;
 		}
 		percent = 100;
 		if (this.exportProgress != null)
 		{
 			this.exportProgress(percent);
 		}
-		blvCard = true;
 		return blvCard;
 		}
 
@@ -875,6 +883,10 @@ namespace NK2_Recovery
 		catch (Exception)
 		{
 			m_objLogFile.Error("Error : LogOn session class:NK2Scan, ExportDataTableAsSuggCon");
+			if (objSession != null)
+			{
+				objSession.Logoff();
+			}
 			return false;
 		}
 
@@ -908,8 +920,8 @@ namespace NK2_Recovery
 			catch (Exception)
 			{
 				m_objLogFile.Error("Error : Exporting data rows");
-				// One failing row stops the export and skips Logoff. Contacts already saved stay
-				// in the folder.
+				// One failing row stops the export. Contacts already saved stay in the folder.
+				objSession.Logoff();
 				return false;
 			}
 		}

@@ -30,6 +30,7 @@ namespace PrinoVex.Recovery
             LinearGradientBrush lgb = new LinearGradientBrush(new Point(0, 0), new Point(this.Width, 0), cLeft, cRight);
             Rectangle rec = new Rectangle(0, 0, this.Width, this.Height);
             e.Graphics.FillRectangle(lgb, rec);
+            lgb.Dispose();
 
             SolidBrush drawBrush = new SolidBrush(this.ForeColor);
             StringFormat stringFormat = new StringFormat();
@@ -38,6 +39,8 @@ namespace PrinoVex.Recovery
             // 30 and Font.Height 14 give 15 - 7 = 8.
             RectangleF drawRect = new RectangleF(0, this.Height / 2 - this.Font.Height / 2, this.Width, this.Height);
             e.Graphics.DrawString(this.Text, this.Font, drawBrush, drawRect, stringFormat);
+            drawBrush.Dispose();
+            stringFormat.Dispose();
         }
     }
 }
