@@ -43,15 +43,15 @@ namespace NK2_Recovery
 		this.InitializeContactDataTable();
 		}
 
-		public bool RecoverContacts(uint m_intOffset, string f_strNK2FilePath)
+		public bool RecoverContacts(uint f_intOffset, string f_strNK2FilePath)
 		{
 		bool blCreateRecord;
 		// The offset points at the matched signature; stepping back 4 bytes lands on the Int32
 		// property count that precedes it.
-		m_intOffset -= (uint) 4;
+		f_intOffset -= (uint) 4;
 		try
 		{
-			this.NK2File.BaseStream.Seek((long) ((ulong) m_intOffset), SeekOrigin.Begin);
+			this.NK2File.BaseStream.Seek((long) ((ulong) f_intOffset), SeekOrigin.Begin);
 		}
 		catch (Exception exception)
 		{
@@ -331,9 +331,9 @@ namespace NK2_Recovery
 		public bool ScanNK2File(string f_strNK2FilePath)
 		{
 		bool blScanRes = true;
-		uint m_intOffsetOfContactSignature = 0;
+		uint intOffsetOfContactSignature = 0;
 		int NoOfItemsCounter = 0;
-		int m_intScanIter = 0;
+		int intScanIter = 0;
 		int percent = 0;
 		int oldPercentage = 0;
 		try
@@ -343,11 +343,11 @@ namespace NK2_Recovery
 				blScanRes = false;
 				return blScanRes;
 			}
-			byte[] strBufferString;
+			byte[] bytFileContent;
 			// The whole file is read into memory and turned into one hex string, which needs about
 			// four times the file size in memory.
-			strBufferString = this.NK2File.ReadBytes((int) this.NK2File.BaseStream.Length);
-			string strResult = BitConverter.ToString(strBufferString);
+			bytFileContent = this.NK2File.ReadBytes((int) this.NK2File.BaseStream.Length);
+			string strResult = BitConverter.ToString(bytFileContent);
 			strResult = strResult.Replace("-", "");
 			string _keyStart = "1F000160";
 			int _hexIndex = 0;
@@ -368,7 +368,7 @@ namespace NK2_Recovery
 			{
 				// NoOfItemsCounter is zero when no signature was found, and this division then
 				// throws on the first pass, which the outer catch turns into a false result.
-				percent = m_intScanIter++ * 100 / NoOfItemsCounter;
+				percent = intScanIter++ * 100 / NoOfItemsCounter;
 				// Progress fires once the percentage has moved 5 points or more.
 				if ((this.updateProgress != null) && (percent - oldPercentage) >= 5)
 				{
@@ -381,12 +381,12 @@ namespace NK2_Recovery
 					// _hexIndex counts hex characters, two per byte, so halving gives the byte
 					// offset of the match. A match at an odd index starts mid-byte, so it is no
 					// record and is skipped.
-					m_intOffsetOfContactSignature = (uint) _hexIndex + 1;
-					m_intOffsetOfContactSignature /= 2;
+					intOffsetOfContactSignature = (uint) _hexIndex + 1;
+					intOffsetOfContactSignature /= 2;
 					_hexIndex += 2;
 					if (_hexIndex % 2 == 0)
 					{
-						blScanRes = this.RecoverContacts(m_intOffsetOfContactSignature, f_strNK2FilePath);
+						blScanRes = this.RecoverContacts(intOffsetOfContactSignature, f_strNK2FilePath);
 					}
 					if (blScanRes != true)
 					{
@@ -406,9 +406,9 @@ namespace NK2_Recovery
 			return blScanRes;
 		}
 		this.NK2File.Close();
-		// When the loop ends normally m_intScanIter is NoOfItemsCounter + 1, so this resets the
+		// When the loop ends normally intScanIter is NoOfItemsCounter + 1, so this resets the
 		// result to true after a full pass.
-		if (NoOfItemsCounter == (m_intScanIter - 1))
+		if (NoOfItemsCounter == (intScanIter - 1))
 		{
 			blScanRes = true;
 		}
@@ -552,7 +552,7 @@ namespace NK2_Recovery
 		}
 		}
 
-		private RDOFolder CreatePst(string p_destiantionPath)
+		private RDOFolder CreatePst(string p_destinationPath)
 		{
 		RDOSession objSession = new RDOSession();
 		RDOFolder objPSTContFolder = null;
@@ -561,8 +561,8 @@ namespace NK2_Recovery
 			// The file name is formed by appending the last path segment to the path itself, so
 			// the name takes the form <dest>\<lastSegment>.pst. That segment still starts with a
 			// backslash, which doubles the separator.
-			p_destiantionPath = p_destiantionPath + "\\" + p_destiantionPath.Substring(p_destiantionPath.LastIndexOf("\\")) + ".pst";
-			RDOPstStore objPSTStore = objSession.LogonPstStore(p_destiantionPath, 1, p_destiantionPath.Substring(p_destiantionPath.LastIndexOf("\\")), null, null);
+			p_destinationPath = p_destinationPath + "\\" + p_destinationPath.Substring(p_destinationPath.LastIndexOf("\\")) + ".pst";
+			RDOPstStore objPSTStore = objSession.LogonPstStore(p_destinationPath, 1, p_destinationPath.Substring(p_destinationPath.LastIndexOf("\\")), null, null);
 			objPSTStore.ValidateIPMTree();
 			objPSTContFolder = objPSTStore.GetDefaultFolder(rdoDefaultFolders.olFolderContacts);
 		}
@@ -585,13 +585,13 @@ namespace NK2_Recovery
 		blvCard = false;
 		return blvCard;
 		}
-		string strTemp3 = Directory.GetCurrentDirectory();
-		strTemp3 = strTemp3 + "\\" + "Temp";
-		if (!Directory.Exists(strTemp3))
+		string strTempFolder = Directory.GetCurrentDirectory();
+		strTempFolder = strTempFolder + "\\" + "Temp";
+		if (!Directory.Exists(strTempFolder))
 		{
-			Directory.CreateDirectory(strTemp3);
+			Directory.CreateDirectory(strTempFolder);
 		}
-		if (p_dataTableObj == null || strTemp3 == string.Empty)
+		if (p_dataTableObj == null || strTempFolder == string.Empty)
 		{
 			blvCard = false;
 			return blvCard;
@@ -639,7 +639,7 @@ namespace NK2_Recovery
 					// Each card goes to its own numbered temporary file, because Import reads from
 					// a path. The file is deleted after the contact is saved; if an earlier step
 					// throws, it stays behind.
-					string strTempFileName = strTemp3 + "\\" + "Recovered_Contact_" + iProgress.ToString() + ".vcf";
+					string strTempFileName = strTempFolder + "\\" + "Recovered_Contact_" + iProgress.ToString() + ".vcf";
 					this.SaveVCard(strTempFileName, strVCardContent);
 					RDOContactItem objcontact = (RDOContactItem) ((IRDOItems)objContFolder.Items).Add(rdoItemType.olContactItem);
 					((IRDOContactItem)objcontact).Import(strTempFileName, 6);
