@@ -37,7 +37,7 @@ namespace NK2_Recovery
 		this.m_intNoOfPro = 0;
 		this.m_intProTag = 0;
 		this.m_intReservedData = 0;
-		this.m_intValueUnion = (long) 0;
+		this.m_intValueUnion = 0;
 		this.m_intByteSize = 0;
 		this.m_blUnionFlag = false;
 		this.InitializeContactDataTable();
@@ -48,10 +48,10 @@ namespace NK2_Recovery
 		bool blCreateRecord;
 		// The offset points at the matched signature; stepping back 4 bytes lands on the Int32
 		// property count that precedes it.
-		f_intOffset -= (uint) 4;
+		f_intOffset -= 4;
 		try
 		{
-			this.NK2File.BaseStream.Seek((long) ((ulong) f_intOffset), SeekOrigin.Begin);
+			this.NK2File.BaseStream.Seek(f_intOffset, SeekOrigin.Begin);
 		}
 		catch (Exception exception)
 		{
@@ -641,8 +641,8 @@ namespace NK2_Recovery
 					// throws, it stays behind.
 					string strTempFileName = strTempFolder + "\\" + "Recovered_Contact_" + iProgress.ToString() + ".vcf";
 					this.SaveVCard(strTempFileName, strVCardContent);
-					RDOContactItem objcontact = (RDOContactItem) ((IRDOItems)objContFolder.Items).Add(rdoItemType.olContactItem);
-					((IRDOContactItem)objcontact).Import(strTempFileName, 6);
+					RDOContactItem objcontact = (RDOContactItem) objContFolder.Items.Add(rdoItemType.olContactItem);
+					objcontact.Import(strTempFileName, 6);
 					objcontact.Save();
 					File.Delete(strTempFileName);
 					strVCardContent = "";
@@ -901,7 +901,7 @@ namespace NK2_Recovery
 				//Add Item to Suggested Contacts
 				if (Row["Display Name"].ToString() != "" || Row["Email Address"].ToString() != "")
 				{
-					objContact = (RDOContactItem) ((IRDOItems)objItems).Add(objSuggFolder.DefaultItemType);
+					objContact = (RDOContactItem) objItems.Add(objSuggFolder.DefaultItemType);
 					//Set the item fields
 					objContact.FullName = Row["Display Name"].ToString();
 					objContact.FileAs = Row["Display Name"].ToString();
