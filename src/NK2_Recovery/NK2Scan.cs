@@ -45,7 +45,6 @@ namespace NK2_Recovery
 
 		public bool RecoverContacts(uint f_intOffset, string f_strNK2FilePath)
 		{
-		bool blCreateRecord;
 		// The offset points at the matched signature; stepping back 4 bytes lands on the Int32
 		// property count that precedes it.
 		f_intOffset -= 4;
@@ -56,8 +55,7 @@ namespace NK2_Recovery
 		catch (Exception exception)
 		{
 			m_objLogFile.Error("Error : class:NK2Scan RecoverContacts :" + exception.Message);
-			blCreateRecord = false;
-			return blCreateRecord;
+			return false;
 		}
 		try
 		{
@@ -66,15 +64,13 @@ namespace NK2_Recovery
 		catch (Exception exception)
 		{
 			m_objLogFile.Error("Error : class:NK2Scan RecoverContacts :" + exception.Message);
-			blCreateRecord = false;
-			return blCreateRecord;
+			return false;
 		}
 		// More than 50 properties is taken as a false match; the record is skipped but the scan
 		// goes on, which is why this returns true.
 		if (this.m_intNoOfPro > 50)
 		{
-			blCreateRecord = true;
-			return blCreateRecord;
+			return true;
 		}
 		int intPropertyCount = 0;
 		int intSMTPDecodingFailed = 0;
@@ -106,8 +102,7 @@ namespace NK2_Recovery
 				m_objLogFile.Error("Error : class:NK2Scan RecoverContacts :" + exception.Message);
 				// A read failure stops the whole scan, because ScanNK2File breaks out of its loop
 				// on false.
-				blCreateRecord = false;
-				return blCreateRecord;
+				return false;
 			}
 
 
@@ -293,8 +288,7 @@ namespace NK2_Recovery
 			catch (Exception exception)
 			{
 				m_objLogFile.Error("Error : class:NK2Scan RecoverContacts :" + exception.Message);
-				blCreateRecord = false;
-				return blCreateRecord;
+				return false;
 			}
 
 		}
@@ -315,8 +309,7 @@ namespace NK2_Recovery
 				m_objLogFile.Error("Error : Adding row to dataTable :class:NK2Scan RecoverContacts" + exception.Message);
 			}
 		}
-		blCreateRecord = true;
-		return blCreateRecord;
+		return true;
 		}
 
 		private void InitializeContactDataTable()
@@ -340,13 +333,11 @@ namespace NK2_Recovery
 		{
 			if (this.OpenFile(f_strNK2FilePath) == false)
 			{
-				blScanRes = false;
-				return blScanRes;
+				return false;
 			}
-			byte[] bytFileContent;
 			// The whole file is read into memory and turned into one hex string, which needs about
 			// four times the file size in memory.
-			bytFileContent = this.NK2File.ReadBytes((int) this.NK2File.BaseStream.Length);
+			byte[] bytFileContent = this.NK2File.ReadBytes((int) this.NK2File.BaseStream.Length);
 			string strResult = BitConverter.ToString(bytFileContent);
 			strResult = strResult.Replace("-", "");
 			string _keyStart = "1F000160";
@@ -402,8 +393,7 @@ namespace NK2_Recovery
 			{
 				this.NK2File.Close();
 			}
-			blScanRes = false;
-			return blScanRes;
+			return false;
 		}
 		this.NK2File.Close();
 		// When the loop ends normally intScanIter is NoOfItemsCounter + 1, so this resets the
@@ -428,8 +418,7 @@ namespace NK2_Recovery
 		{
 			m_objLogFile.Error("Error : Exception exporting file " + f_strDestPath + "As CSV");
 		}
-		blExportResult = false;
-		return blExportResult;
+		return false;
 		}
 
 		public bool ExportNK2AsVCard(string f_strDestPath)
@@ -445,13 +434,11 @@ namespace NK2_Recovery
 		{
 			m_objLogFile.Error("Error : Exception exporting file " + f_strDestPath + "As VCard");
 		}
-		blExportResult = false;
-		return blExportResult;
+		return false;
 		}
 
 		public bool exportDataTableToCSV(DataTable f_objContactDataTable, string p_strDestPath)
 		{
-		bool blcsvcreated;
 		int current = 0;
 		int percent = 0;
 		int iColCount = 0;
@@ -462,22 +449,19 @@ namespace NK2_Recovery
 		// into the catch below.
 		if (f_objContactDataTable == null || p_strDestPath == string.Empty)
 		{
-			blcsvcreated = false;
-			return blcsvcreated;
+			return false;
 		}
 		try
 		{
 			objCsvStreamWriter = new StreamWriter(p_strDestPath);
 			if (objCsvStreamWriter == null)
 			{
-				blcsvcreated = false;
-				return blcsvcreated;
+				return false;
 			}
 			iColCount = f_objContactDataTable.Columns.Count;
 			if (iColCount <= 0)
 			{
-				blcsvcreated = true;
-				return blcsvcreated;
+				return true;
 			}
 			iArrColHidden = new bool[iColCount];
 			for (int i = 0; i < iColCount; i++)
@@ -537,8 +521,7 @@ namespace NK2_Recovery
 			{
 				this.exportProgress(percent);
 			}
-			blcsvcreated = true;
-			return blcsvcreated;
+			return true;
 		}
 		catch (Exception exception)
 		{
@@ -547,8 +530,7 @@ namespace NK2_Recovery
 			{
 				objCsvStreamWriter.Close();
 			}
-			blcsvcreated = false;
-			return blcsvcreated;
+			return false;
 		}
 		}
 
@@ -582,8 +564,7 @@ namespace NK2_Recovery
 		RDOFolder objContFolder = CreatePst(p_strDestPath);
 		if (objContFolder == null)
 		{
-		blvCard = false;
-		return blvCard;
+		return false;
 		}
 		string strTempFolder = Directory.GetCurrentDirectory();
 		strTempFolder = strTempFolder + "\\" + "Temp";
@@ -593,8 +574,7 @@ namespace NK2_Recovery
 		}
 		if (p_dataTableObj == null || strTempFolder == string.Empty)
 		{
-			blvCard = false;
-			return blvCard;
+			return false;
 		}
 		string strVCardContent = "";
 		string strColValue = "";
@@ -669,7 +649,6 @@ namespace NK2_Recovery
 
 		private bool SaveVCard(string strDestination, string data)
 		{
-		bool blsave;
 		try
 		{
 			FileStream tempStream = File.Create(strDestination);
@@ -681,11 +660,9 @@ namespace NK2_Recovery
 		catch (Exception exception)
 		{
 			m_objLogFile.Error("Couldn't create file " + strDestination + " Exception : " + exception.Message);
-			blsave = false;
-			return blsave;
+			return false;
 		}
-		blsave = true;
-		return blsave;
+		return true;
 		}
 
 
@@ -727,12 +704,10 @@ namespace NK2_Recovery
 
 		public bool OpenFile(string f_strFile)
 		{
-		bool blOpenRes;
 		if (f_strFile == "" || f_strFile == null || f_strFile.Length <= 0)
 		{
 			m_objLogFile.Error("Error :open file :" + f_strFile);
-			blOpenRes = false;
-			return blOpenRes;
+			return false;
 		}
 		// FileMode.Open throws if the file is missing, and that exception reaches the caller's try
 		// block. The constructor never returns null.
@@ -741,8 +716,7 @@ namespace NK2_Recovery
 		if (this.NK2File == null)
 		{
 			m_objLogFile.Error("Error :open file :" + f_strFile);
-			blOpenRes = false;
-			return blOpenRes;
+			return false;
 		}
 		// An empty file is only logged; the open still reports success.
 		if (this.NK2File.BaseStream.Length == 0)
@@ -750,8 +724,7 @@ namespace NK2_Recovery
 			m_objLogFile.Error("Error :open file : File size 0" + f_strFile);
 		}
 		m_objLogFile.Info("Open : File" + f_strFile + "opened successfully");
-		blOpenRes = true;
-		return blOpenRes;
+		return true;
 		}
 
 		private static string EscapeFilterValue(string p_strValue)
@@ -841,8 +814,7 @@ namespace NK2_Recovery
 		catch (Exception exception)
 		{
 			NK2Scan.m_objLogFile.Fatal("GetContacts: Exception getting contacts for filter:" + strFilterExpression + "; Exception : " + exception.Message);
-			objFilteredDataTable = null;
-			return objFilteredDataTable;
+			return null;
 		}
 		}
 
@@ -860,8 +832,7 @@ namespace NK2_Recovery
 			m_objLogFile.Error("Error : Exception exporting file  As Suggested Contacts");
 		}
 
-		blExportResult = false;
-		return blExportResult;
+		return false;
 		}
 
 		public bool ExportDataTableAsSuggCon(DataTable f_objContactDataTable)
